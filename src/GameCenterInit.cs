@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameCenterInit : MonoBehaviour
+{
+
+    void Awake()
+    {
+    }
+}

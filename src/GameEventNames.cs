@@ -1,0 +1,16 @@
+using System.Xml.Serialization;
+using UnityEngine;
+
+/// <summary>
+/// Keys for EventManager; a listener and its trigger must use the same string to connect.
+/// </summary>
+public class GameEventNames
+{
+    public static string NO_MONEY = "no_money";
+    public static string CLOUD_LOAD_START = "cloud_load_start";
+    public static string CLOUD_LOADED = "cloud_loaded";
+    public static string BUY = "buy";
+    public static string UPDATE_GUI = "update_gui";
+    public static string REWARD_SHOWN = "reward_shown";
+    public static string REWARD_CANCELED = "reward_canceled";
+}
