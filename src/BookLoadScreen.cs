@@ -39,11 +39,13 @@ public class BookLoadScreen : MonoBehaviour
         // never reach an inactive screen.
         loadingPanel.SetActive(true);
         AdsLoader.AddOnLoadListener(OnAdsLoad);
+        SheetReader.AddOnLoadListener(OnLoad);
     }
 
     private void OnDisable()
     {
         AdsLoader.RemoveOnLoadListener(OnAdsLoad);
+        SheetReader.RemoveOnLoadListener(OnLoad);
     }
 
     void OnAdsLoad(bool ok)

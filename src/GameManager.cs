@@ -310,11 +310,13 @@ public class GameManager : MonoBehaviour
     private void OnEnable()
     {
         MoneyEvents.OnAddMoney += ShopController.Instance.AddMoney;
+        EventManager.AddEventListener(GameEventNames.UPDATE_GUI, UpdateMoney);
     }
 
     private void OnDisable()
     {
         MoneyEvents.OnAddMoney -= ShopController.Instance.AddMoney;
+        EventManager.RemoveEventListener(GameEventNames.UPDATE_GUI, UpdateMoney);
     }
 
     public void RewardAds()

@@ -1,0 +1,6 @@
+using System;
+
+public static class MoneyEvents
+{
+    public static event Action<int> OnAddMoney;
+}
