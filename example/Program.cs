@@ -38,12 +38,27 @@ public static class Host
         return 0;
     }
 
-    /// <summary>Loads the scene and runs its first frame.</summary>
+    /// <summary>As a build does, starts at the loading screen (scene 0), whose frame loads the ads and
+    /// sheet data; then loads the named scene and runs its first frame.</summary>
     public static void Start(string scene)
     {
         Scenes.Register();
-        EngineHost.LoadScene(scene);
+        EngineHost.LoadScene(Scenes.Loading);
+        Step();
+        if (scene != Scenes.Loading)
+        {
+            EngineHost.LoadScene(scene);
+            Step();
+        }
+    }
+
+    /// <summary>Runs a frame; when that frame loaded another scene, runs the new scene's first frame too.</summary>
+    public static void Step()
+    {
+        int scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().handle;
         EngineHost.Frame(FrameTime);
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().handle != scene)
+            EngineHost.Frame(FrameTime);
     }
 
     public static string Command(string line)
@@ -60,7 +75,7 @@ public static class Host
                 return Rub(int.Parse(arg)) ? string.Empty : "no dirt patch " + arg + "\n";
             case "key":
                 Input.PressKey(arg);
-                EngineHost.Frame(FrameTime);
+                Step();
                 return string.Empty;
             case "wait":
                 EngineHost.Run(float.Parse(arg, CultureInfo.InvariantCulture), FrameTime);
@@ -83,7 +98,7 @@ public static class Host
         if (!button || !button.enabled)
             return false;
         button.onClick.Invoke();
-        EngineHost.Frame(FrameTime);
+        Step();
         return true;
     }
 
@@ -109,7 +124,7 @@ public static class Host
         var data = new PointerEventData { position = new Vector2(Input.mousePosition.x, Input.mousePosition.y) };
         foreach (var handler in go.GetComponents<IPointerDownHandler>())
             handler.OnPointerDown(data);
-        EngineHost.Frame(FrameTime);
+        Step();
         return true;
     }
 
@@ -164,6 +179,7 @@ public static class Host
         var worms = all.Where(g => g.activeInHierarchy && g.GetComponent<Worm>()).Count();
         if (worms > 0)
             s.Append("food in aviaries: " + worms + "\n");
+        s.Append("buttons: " + string.Join(", ", all.Where(g => g.activeInHierarchy && g.GetComponent<Button>() && g.GetComponent<Button>().enabled).Select(g => g.name)) + "\n");
         s.Append("sounds playing: " + string.Join(", ", all.Select(g => g.GetComponent<AudioSource>()).Where(a => a && a.isPlaying).Select(a => a.name)) + "\n");
         return s.ToString();
     }

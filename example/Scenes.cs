@@ -139,8 +139,6 @@ public static class Scenes
         Btn("ButtonLoseMainMenu", gm.popupLose.transform, gm.ButtonMainMenu);
         Btn("ButtonPause", ui, () => gm.ButtonPause(true));
         Btn("ButtonTutor", ui, () => gm.ButtonTutor(true));
-        Btn("ButtonShop", ui, () => gm.ButtonShop(true));
-        Btn("ButtonAquarium", ui, () => gm.ClickAquqriumInfo(true));
         Btn("ButtonOpenUrl", ui, () => gm.OpenGameURL("YOUR_GAME_URL"));
 
         var messages = Obj("Messages", ui).AddComponent<MessagesController>();
@@ -175,6 +173,10 @@ public static class Scenes
         custom.meshSprites = Blank<Sprite>("Animal" + type + "_", 2);
         custom.babyIcons = Obj("BabyIcon", go.transform);
         bot.animalCustomize = custom;
+        bot.typeInt = type;
+        bot.name = "Animal" + type;
+        bot.lifeTime = 100;
+        bot.startSpeed = 1;
         return bot;
     }
 
@@ -283,6 +285,8 @@ public static class Scenes
         var gm = BuildCommon();
         var ui = GameObject.Find("Canvas").transform;
         var valters = GameObject.Find("Managers").GetComponent<ValterController>();
+        Btn("ButtonShop", ui, () => gm.ButtonShop(true));
+        Btn("ButtonAquarium", ui, () => gm.ClickAquqriumInfo(true));
         var tanks = new[] { Tank("Aviary0", Vector3.zero, 0, 0, 5), Tank("Aviary1", new Vector3(30, 0, 0), 2, 1, 5) };
         valters.valters = tanks.Select(t => t.GetComponent<Valter>()).ToArray();
         for (int i = 0; i < tanks.Length; i++)
@@ -316,6 +320,7 @@ public static class Scenes
     static void BuildMenu()
     {
         BuildCommon();
+        GameObject.Find("Managers").GetComponent<ValterController>().valters = new Valter[0];
         var tank = Tank("MenuTank", new Vector3(0, 0, 0), 0, 0, 0);
         tank.isMenu = true;
         var holder = GameObject.Find("Managers").GetComponent<ShopController>().animalShop.Animals;

@@ -29,6 +29,9 @@ public class ValterController : MonoBehaviour
         {
             valter.Load();
         }
+        // A scene without aviaries (the menu) has no current one.
+        if (valters.Length == 0)
+            return;
         SelectValter(ShopController.Instance.CurrentValter);
         cameraMove.InstanseMoveToTarget(currentValter.transform.position);
     }

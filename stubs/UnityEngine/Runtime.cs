@@ -114,6 +114,7 @@ namespace UnityEngine.SceneManagement
         public string name;
         public int buildIndex;
         public bool isLoaded;
+        public int handle;
     }
 
     public static class SceneManager
@@ -123,6 +124,13 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int index) { EngineHost.RequestScene(index); }
         public static void LoadScene(string name) { EngineHost.RequestScene(name); }
         public static Scene GetActiveScene() { return EngineHost.active; }
-        internal static void RaiseLoaded(Scene s) { sceneLoaded?.Invoke(s, LoadSceneMode.Single); }
+        internal static void RaiseLoaded(Scene s)
+        {
+            foreach (var handler in sceneLoaded?.GetInvocationList() ?? new Delegate[0])
+            {
+                try { ((Action<Scene, LoadSceneMode>)handler)(s, LoadSceneMode.Single); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
+        }
     }
 }
