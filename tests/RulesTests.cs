@@ -1,0 +1,149 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The rules the jobs rest on.</summary>
+public class RulesTests : Play
+{
+    [Fact]
+    public void ExperienceGainsOneLevelACallAndRecountsFromTheTotal()
+    {
+        StartGame();
+        var level = ExperienceLevel.Instance;
+        level.AddExpL(450);
+        Assert.Equal(1, level.Count);
+        Assert.Equal(1.75f, level.Progress, 3);
+        PlayerPrefs.SetInt("totalExp", 350);
+        level.RecountLevel();
+        Assert.Equal(2, level.Count);
+        Assert.Equal(50f / 300, level.Progress, 3);
+        Assert.Equal("2", Text("Level"));
+    }
+
+    [Fact]
+    public void AnAnimalsSatietyIsBoundedAndNothingInterruptsDying()
+    {
+        StartGame();
+        Buy(1);
+        var animal = Tank.fishs[0];
+        Wait(29);
+        Assert.False(animal.adult);
+        Assert.Equal(2, animal.Satiety);
+        animal.Satiety = 9;
+        Assert.Equal(3, animal.Satiety);
+        animal.Satiety = -1;
+        Assert.Equal(0, animal.Satiety);
+        Assert.Equal(FishBot.StateFish.Die, animal.stateFish);
+        animal.WormAddNew();
+        animal.SwimToGirl();
+        Assert.Equal(FishBot.StateFish.Die, animal.stateFish);
+    }
+
+    [Fact]
+    public void MatingIsNotInterruptedByFood()
+    {
+        StartGame();
+        Buy(2);
+        Press("ButtonShop");
+        Press("ButtonBuyDecor0");
+        Press("ButtonCloseShop");
+        Wait(31);
+        Input.PressKey("space");
+        for (int i = 0; i < 200 && Tank.fishs[0].stateFish != FishBot.StateFish.MakeChild; i++)
+            Wait(0.05f);
+        Press("ButtonFeed0");
+        Assert.All(Tank.fishs, a => Assert.Equal(FishBot.StateFish.MakeChild, a.stateFish));
+    }
+
+    [Fact]
+    public void TheTankKeepsItsAreaCountsYoungTwiceAndPicksMales()
+    {
+        StartGame();
+        var tank = Tank;
+        Assert.True(tank.CheckPointInArea(new Vector3(6.5f, 1, 2.5f)));
+        Assert.False(tank.CheckPointInArea(new Vector3(6.6f, 0, 0)));
+        Assert.Equal(new Vector3(6.5f, -1, 0), tank.GetPositinInArea(new Vector3(9, -3, 0)));
+        Buy(2);
+        Assert.False(tank.CheckNeedMan(tank.fishs[1]));
+        tank.fishs[0].adult = true;
+        Assert.True(tank.CheckNeedMan(tank.fishs[1]));
+        tank.fishs[0].withBaby = true;
+        Assert.Equal(3, tank.AnimalCount);
+    }
+
+    [Fact]
+    public void NoPairFormsInAFullAviary()
+    {
+        StartGame();
+        ShopController.Instance.AddMoney(100);
+        Buy(6);
+        var papa = Tank.fishs[0];
+        Tank.FishSwimToMakeChild(papa, Tank.fishs[1]);
+        Assert.Null(papa.parrent);
+        Press("ButtonShop");
+        Press("ButtonBuyAnimal0");
+        Assert.Equal(6, Tank.fishs.Count);
+    }
+
+    [Fact]
+    public void DecorHappinessFollowsTheRateTiersAndPlacesRunOut()
+    {
+        StartGame();
+        Buy(2);
+        var alga = ValterController.Instance.currentValter.algaController;
+        Assert.Equal(0, alga.HappyRate());
+        alga.AddOnMap(0, 0);
+        Assert.Equal(1, alga.HappyRate());
+        alga.AddOnMap(2, 1);
+        Assert.Equal(2, alga.HappyRate());
+        for (int place = 2; place < alga.Plan1.Length; place++)
+            alga.AddOnMap(0, place);
+        Assert.False(alga.CanAddAlga());
+        int coins = Coins;
+        Press("ButtonShop");
+        Press("ButtonBuyDecor0");
+        Assert.Equal(coins, Coins);
+    }
+
+    [Fact]
+    public void DirtStaysInsideItsBox()
+    {
+        StartGame();
+        var mud = Find<MudController>();
+        Assert.True(mud.CheckPointInArea(new Vector3(6.5f, 3, -3)));
+        Assert.False(mud.CheckPointInArea(new Vector3(0, 3.1f, -3)));
+        Assert.Equal(new Vector3(6.5f, -1, -2.5f), mud.GetPositinInArea(new Vector3(10, -5, 0)));
+    }
+
+    [Fact]
+    public void ShortCoinsAreRefusedAndTheRewardShowsOnlyWithAds()
+    {
+        StartGame();
+        Assert.False(ShopController.Instance.Buy(51, 0));
+        Assert.Equal(50, Coins);
+        Assert.True(Open("ButtonReward"));
+        Press("ButtonCloseNoMoney");
+        AdsConfig.Ads = false;
+        try
+        {
+            Assert.False(ShopController.Instance.Buy(51, 0));
+            Assert.True(Open("PopupNoMoney"));
+            Assert.False(Open("ButtonReward"));
+        }
+        finally
+        {
+            AdsConfig.Ads = true;
+        }
+    }
+
+    [Fact]
+    public void TheGameIsNotLostWhileCoinsBuyAnAnimal()
+    {
+        StartGame();
+        Buy(1);
+        Tank.fishs[0].ActionDie();
+        Wait(11);
+        Assert.Empty(Tank.fishs);
+        Assert.False(Open("PopupLose"));
+    }
+}
