@@ -164,6 +164,7 @@ public class GameJobsTests : Play
         for (int i = 0; i < 5; i++)
             Press("ButtonBuyAnimal0");
         Assert.Equal(5, Tank.fishs.Count);
+        Assert.Equal("0", Text("Money"));
         Press("ButtonBuyAnimal0");
         Assert.True(Open("PopupNoMoney"));
         Press("ButtonReward");
