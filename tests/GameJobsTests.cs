@@ -87,13 +87,8 @@ public class GameJobsTests : Play
     public void Job06_AHappyPairMatesAndTheMotherGivesBirth()
     {
         StartGame();
-        Buy(2);
-        Press("ButtonShop");
-        Press("ButtonBuyDecor0");
-        Press("ButtonCloseShop");
-        Wait(31);
+        HappyPair();
         int exp = PlayerPrefs.GetInt("totalExp");
-        Input.PressKey("space");
         Wait(12);
         var mother = Tank.fishs.Single(a => a.isMama);
         Assert.True(mother.withBaby);
@@ -264,6 +259,11 @@ public class GameJobsTests : Play
             animal.ActionDie();
         Wait(11);
         Assert.True(Open("PopupLose"));
+        int scene = SceneManager.GetActiveScene().handle;
+        Press("ButtonNextLevel");
+        Assert.NotEqual(scene, SceneManager.GetActiveScene().handle);
+        Assert.Equal(0, Coins);
+        GameManager.Instance.Lose();
         Assert.Contains("Replay Level", Console(() => Press("ButtonRestart")));
         Assert.Equal(50, Coins);
         Assert.False(Open("PopupLose"));

@@ -48,6 +48,17 @@ public abstract class Play : IDisposable
         Press("ButtonCloseShop");
     }
 
+    /// <summary>Two young animals and a decoration; once grown up, the space key asks them to pair.</summary>
+    protected static void HappyPair()
+    {
+        Buy(2);
+        Press("ButtonShop");
+        Press("ButtonBuyDecor0");
+        Press("ButtonCloseShop");
+        Wait(31);
+        Input.PressKey("space");
+    }
+
     /// <summary>What the console shows while act runs.</summary>
     protected static string Console(Action act)
     {

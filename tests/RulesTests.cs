@@ -43,12 +43,7 @@ public class RulesTests : Play
     public void MatingIsNotInterruptedByFood()
     {
         StartGame();
-        Buy(2);
-        Press("ButtonShop");
-        Press("ButtonBuyDecor0");
-        Press("ButtonCloseShop");
-        Wait(31);
-        Input.PressKey("space");
+        HappyPair();
         for (int i = 0; i < 200 && Tank.fishs[0].stateFish != FishBot.StateFish.MakeChild; i++)
             Wait(0.05f);
         Press("ButtonFeed0");
