@@ -107,9 +107,9 @@ public static class Host
     {
         if (target.StartsWith("#"))
         {
-            var valters = UnityEngine.Object.FindObjectOfType<ValterController>();
+            var valters = ValterController.Instance;
             int n = int.Parse(target.Substring(1)) - 1;
-            var fishs = valters ? valters.currentValter.animalManagger.fishs : null;
+            var fishs = valters && valters.currentValter ? valters.currentValter.animalManagger.fishs : null;
             return fishs != null && n >= 0 && n < fishs.Count ? fishs[n].gameObject : null;
         }
         return GameObject.Find(target);
@@ -131,7 +131,7 @@ public static class Host
     /// <summary>The pointer enters dirt patch n (as look numbers them), rubs to and fro for a second, and leaves.</summary>
     public static bool Rub(int n)
     {
-        var mud = UnityEngine.Object.FindObjectOfType<MudController>();
+        var mud = MudController.Instance;
         if (!mud || n < 1 || n > mud.muds.Count)
             return false;
         var patch = mud.muds[n - 1];
@@ -157,10 +157,10 @@ public static class Host
         s.Append("open: " + string.Join(", ", all.Where(g => g.name.StartsWith("Popup") && g.activeInHierarchy).Select(g => g.name)) + "\n");
         foreach (var text in all.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Text>()).Where(t => t && t.text.Length > 0))
             s.Append("  " + text.name + ": " + text.text.TrimEnd().Replace("\n", "\n    ") + "\n");
-        var gm = UnityEngine.Object.FindObjectOfType<GameManager>();
+        var gm = GameManager.Instance;
         if (gm && gm.barExp)
             s.AppendFormat(CultureInfo.InvariantCulture, "level bar: {0:F2}\n", gm.barExp.fillAmount);
-        var valters = UnityEngine.Object.FindObjectOfType<ValterController>();
+        var valters = ValterController.Instance;
         if (valters && valters.valters != null)
             foreach (var valter in valters.valters)
             {
@@ -173,7 +173,7 @@ public static class Host
         var display = all.Select(g => g.GetComponent<FishBot>()).Where(f => f && f.parrentMannager && f.parrentMannager.isMenu && f.gameObject.activeInHierarchy).ToList();
         if (display.Count > 0)
             s.Append("display animals: " + string.Join(", ", display.Select(Describe)) + "\n");
-        var mud = UnityEngine.Object.FindObjectOfType<MudController>();
+        var mud = MudController.Instance;
         if (mud)
             s.Append("dirt patches: " + mud.muds.Count + "\n");
         var worms = all.Where(g => g.activeInHierarchy && g.GetComponent<Worm>()).Count();

@@ -147,7 +147,7 @@ public static class Scenes
         messages.textMassage.gameObject.SetActive(false);
         messages.plateMassage.gameObject.SetActive(false);
 
-        BuildShop(gm, shop, ui, holder);
+        BuildShop(gm, shop, ui);
         BuildFishInfo(gm, ui);
         BuildAquariumInfo(gm, ui, holder);
 
@@ -180,7 +180,7 @@ public static class Scenes
         return bot;
     }
 
-    static void BuildShop(GameManager gm, ShopController shop, Transform ui, Transform holder)
+    static void BuildShop(GameManager gm, ShopController shop, Transform ui)
     {
         gm.popupShop = Obj("PopupShop", ui, false);
         var panel = gm.popupShop.transform;
@@ -246,7 +246,7 @@ public static class Scenes
     static void BuildAquariumInfo(GameManager gm, Transform ui, Transform holder)
     {
         gm.popupAquqriumInfo = Obj("PopupAquariumInfo", ui, false);
-        var valters = GameObject.Find("Managers").GetComponent<ValterController>();
+        var valters = gm.GetComponent<ValterController>();
         valters.aquariumInfoContent = Obj("List", gm.popupAquqriumInfo.transform).transform;
         Btn("ButtonCloseAquarium", gm.popupAquqriumInfo.transform, () => gm.ClickAquqriumInfo(false));
         var item = Obj("AquariumItem", holder).AddComponent<PopupAquariumInfo>();
@@ -284,7 +284,7 @@ public static class Scenes
     {
         var gm = BuildCommon();
         var ui = GameObject.Find("Canvas").transform;
-        var valters = GameObject.Find("Managers").GetComponent<ValterController>();
+        var valters = gm.GetComponent<ValterController>();
         Btn("ButtonShop", ui, () => gm.ButtonShop(true));
         Btn("ButtonAquarium", ui, () => gm.ClickAquqriumInfo(true));
         var tanks = new[] { Tank("Aviary0", Vector3.zero, 0, 0, 5), Tank("Aviary1", new Vector3(30, 0, 0), 2, 1, 5) };
@@ -319,16 +319,16 @@ public static class Scenes
 
     static void BuildMenu()
     {
-        BuildCommon();
-        GameObject.Find("Managers").GetComponent<ValterController>().valters = new Valter[0];
+        var gm = BuildCommon();
+        gm.GetComponent<ValterController>().valters = new Valter[0];
         var tank = Tank("MenuTank", new Vector3(0, 0, 0), 0, 0, 0);
         tank.isMenu = true;
-        var holder = GameObject.Find("Managers").GetComponent<ShopController>().animalShop.Animals;
+        var animals = gm.GetComponent<ShopController>().animalShop.Animals;
         tank.fishObject = new GameObject[5];
         for (int i = 0; i < 5; i++)
         {
-            holder[i].parrentMannager = tank;
-            tank.fishObject[i] = holder[i].gameObject;
+            animals[i].parrentMannager = tank;
+            tank.fishObject[i] = animals[i].gameObject;
         }
 
         var levels = Obj("Levels").transform;

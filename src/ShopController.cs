@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>Coins, and buying and selling animals and decor.</summary>
 public class ShopController : MonoBehaviour

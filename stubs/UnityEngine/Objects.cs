@@ -172,7 +172,6 @@ namespace UnityEngine
                     EngineHost.Message(mb, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled { get { return m_Enabled && owner.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -189,7 +188,6 @@ namespace UnityEngine
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
         public void StopAllCoroutines() { foreach (var c in routines) c.stopped = true; }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public sealed class Coroutine
@@ -243,7 +241,6 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
         public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 pos = position; Quaternion rot = rotation;

@@ -16,7 +16,6 @@ namespace UnityEngine
         public static void OpenURL(string url) { Console.WriteLine("[open url] " + url); }
         public static void LoadLevel(string name) { EngineHost.RequestScene(name); }
         public static int loadedLevel { get { return EngineHost.active.buildIndex; } }
-        public static string loadedLevelName { get { return EngineHost.active.name; } }
     }
 
     /// <summary>Kept in a JSON file, so a save survives a restart of the program.</summary>
@@ -83,7 +82,6 @@ namespace UnityEngine
     {
         public static Logger unityLogger = new Logger();
         public static void Log(object message) { if (unityLogger.logEnabled) Console.WriteLine("[log] " + message); }
-        public static void LogWarning(object message) { if (unityLogger.logEnabled) Console.WriteLine("[warning] " + message); }
         public static void LogError(object message) { if (unityLogger.logEnabled) Console.WriteLine("[error] " + message); }
         public static void LogException(Exception e) { Console.WriteLine("[exception] " + e); }
     }
