@@ -153,7 +153,11 @@ public static class Scenes
 
         var showHide = Obj("ShowHide").AddComponent<Wkf6292LezNm6239KgTlhQ4899SnPSeyLzLUrhV.ShowHide>();
         showHide.menu = new[] { gm.popupShop, gm.popupPause };
-        showHide.buttonOne = Btn("ButtonBack", ui, () => { gm.ButtonShop(false); }).gameObject;
+        showHide.buttonOne = Btn("ButtonBack", ui, () =>
+        {
+            if (gm.popupShop.activeSelf) gm.ButtonShop(false);
+            if (gm.popupPause.activeSelf) gm.ButtonPause(false);
+        }).gameObject;
         showHide.buttonTwo = Label("Dim", ui).gameObject;
         return gm;
     }

@@ -41,6 +41,12 @@ public class SaveManager : MonoBehaviour
         {
             saveData.campainSaver.Add(new CampainSaver());
         }
+        // The save writes an aviary without decor as an empty list; AlgaController.SaveDecor fills its slots when it finds none.
+        foreach (var saver in saveData.campainSaver)
+        {
+            if (saver.decorsOnPlate != null && saver.decorsOnPlate.Count == 0)
+                saver.decorsOnPlate = null;
+        }
     }
 
     public void SaveData()

@@ -190,11 +190,12 @@ public class ShopController : MonoBehaviour
     public void SellFish(FishBot bot)
     {
         AddMoney(animalShop.cloudAnimalItem[bot.typeInt].priceSell / (bot.adult ? 1 : 2));
+        // The info popup closes before the removal, which may lose the game and stop time.
+        if (GameManager.Instance.popupFishInfo.activeSelf)
+            GameManager.Instance.CloseFishInfo();
         bot.parrentMannager.RemoveFish(bot);
         ExperienceLevel.CompleteMission(TaskType.SellAnimal);
         MessagesController.Insatance.Add(MessagesController.MessageKind.Sellfish);
-        if (GameManager.Instance.popupFishInfo.activeSelf)
-            GameManager.Instance.CloseFishInfo();
         if (GameManager.Instance.popupAquqriumInfo.activeSelf)
             ValterController.Instance.ShowAquqriumInfo();
     }

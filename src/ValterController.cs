@@ -44,12 +44,12 @@ public class ValterController : MonoBehaviour
         cameraMove.SetTarget(currentValter.transform.position);
     }
 
-    /// <summary>Lost when no aviary holds an animal and the coins buy none.</summary>
+    /// <summary>Lost when no aviary holds an animal and the coins buy none of those the aviaries sell.</summary>
     public void CheckLose()
     {
         if (valters.Any(v => v.animalManagger.fishs.Count > 0))
             return;
-        if (ShopController.Instance.scores >= ShopController.Instance.animalShop.cloudAnimalItem.Min(a => a.price))
+        if (ShopController.Instance.scores >= valters.Min(v => ShopController.Instance.animalShop.cloudAnimalItem[v.animalType].price))
             return;
         GameManager.Instance.Lose();
     }
@@ -61,7 +61,7 @@ public class ValterController : MonoBehaviour
         {
             Destroy(item.gameObject);
         }
-        foreach (var fish in currentValter.animalManagger.fishs)
+        foreach (var fish in currentValter.animalManagger.fishs.Where(f => !f.dead))
         {
             var item = Instantiate(aquariumInfoItem, aquariumInfoContent);
             item.gameObject.SetActive(true);

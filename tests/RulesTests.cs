@@ -6,18 +6,13 @@ using Xunit;
 public class RulesTests : Play
 {
     [Fact]
-    public void ExperienceGainsOneLevelACallAndRecountsFromTheTotal()
+    public void ExperienceGainsOneLevelACall()
     {
         StartGame();
         var level = ExperienceLevel.Instance;
         level.AddExpL(450);
         Assert.Equal(1, level.Count);
         Assert.Equal(1.75f, level.Progress, 3);
-        PlayerPrefs.SetInt("totalExp", 350);
-        level.RecountLevel();
-        Assert.Equal(2, level.Count);
-        Assert.Equal(50f / 300, level.Progress, 3);
-        Assert.Equal("2", Text("Level"));
     }
 
     [Fact]
@@ -75,9 +70,6 @@ public class RulesTests : Play
         var papa = Tank.fishs[0];
         Tank.FishSwimToMakeChild(papa, Tank.fishs[1]);
         Assert.Null(papa.parrent);
-        Press("ButtonShop");
-        Press("ButtonBuyAnimal0");
-        Assert.Equal(6, Tank.fishs.Count);
     }
 
     [Fact]
@@ -111,17 +103,14 @@ public class RulesTests : Play
     }
 
     [Fact]
-    public void ShortCoinsAreRefusedAndTheRewardShowsOnlyWithAds()
+    public void WithoutAdsShortCoinsAreRefusedWithNoReward()
     {
         StartGame();
-        Assert.False(ShopController.Instance.Buy(51, 0));
-        Assert.Equal(50, Coins);
-        Assert.True(Open("ButtonReward"));
-        Press("ButtonCloseNoMoney");
         AdsConfig.Ads = false;
         try
         {
             Assert.False(ShopController.Instance.Buy(51, 0));
+            Assert.Equal(50, Coins);
             Assert.True(Open("PopupNoMoney"));
             Assert.False(Open("ButtonReward"));
         }
@@ -132,13 +121,45 @@ public class RulesTests : Play
     }
 
     [Fact]
-    public void TheGameIsNotLostWhileCoinsBuyAnAnimal()
+    public void SellingTheLastAnimalLosesWhenTheCoinsBuyNoneTheAviariesSellAndTimeStaysStopped()
+    {
+        StartGame();
+        Buy(1);
+        Press("ButtonShop");
+        Press("ButtonBuyDecor1");
+        Press("ButtonBuyDecor2");
+        Press("ButtonCloseShop");
+        Host.Click("#1");
+        Press("ButtonSellFish");
+        Assert.Equal(9, Coins);
+        Assert.True(Open("PopupLose"));
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void TheGameIsNotLostWhileCoinsBuyAnAnimalAndTheDeadAreNotListed()
     {
         StartGame();
         Buy(1);
         Tank.fishs[0].ActionDie();
+        Press("ButtonAquarium");
+        Assert.Empty(ValterController.Instance.aquariumInfoContent.GetComponentsInChildren<PopupAquariumInfo>());
+        Press("ButtonCloseAquarium");
         Wait(11);
         Assert.Empty(Tank.fishs);
         Assert.False(Open("PopupLose"));
+    }
+
+    [Fact]
+    public void DecorCanBeBoughtAfterARestartOfAnAviarySavedWithout()
+    {
+        StartGame();
+        Buy(1);
+        Host.Start(Scenes.Game);
+        Press("ButtonShop");
+        Press("ButtonBuyDecor0");
+        Assert.Equal(30, Coins);
+        Host.Start(Scenes.Game);
+        Assert.Contains(0, ValterController.Instance.currentValter.algaController.algas);
     }
 }

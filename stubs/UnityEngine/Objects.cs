@@ -62,7 +62,6 @@ namespace UnityEngine
         public int layer;
         public bool isStatic;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
@@ -196,11 +195,13 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal bool stopped;
         internal float waitScaled, waitReal;
+        internal int frame;
 
-        /// <summary>Runs the routine up to its next yield; WaitForSeconds waits on scaled time.</summary>
+        /// <summary>Runs the routine up to its next yield; WaitForSeconds waits on scaled time, and a routine resumes at the earliest in the next frame.</summary>
         internal void Step()
         {
             if (stopped) return;
+            frame = EngineHost.frameCount;
             bool more;
             try { more = routine.MoveNext(); }
             catch (Exception e) { Debug.LogException(e); more = false; }
@@ -210,7 +211,7 @@ namespace UnityEngine
             else if (y is WaitForSecondsRealtime r) waitReal = Time.unscaledTime + r.seconds;
         }
 
-        internal bool Ready { get { return Time.time >= waitScaled && Time.unscaledTime >= waitReal; } }
+        internal bool Ready { get { return EngineHost.frameCount > frame && Time.time >= waitScaled && Time.unscaledTime >= waitReal; } }
     }
 
     public class YieldInstruction { }
@@ -236,7 +237,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
         public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }

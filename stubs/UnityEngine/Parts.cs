@@ -13,11 +13,10 @@ namespace UnityEngine
     public class Texture : Object { }
     public class RenderTexture : Texture
     {
-        public int width, height, depth;
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+        public RenderTexture(int width, int height, int depth) { }
     }
 
-    public class Renderer : Component { public bool enabled = true; }
+    public class Renderer : Component { }
     public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
     public class Collider : Component { public bool enabled = true; }
 
@@ -171,8 +170,7 @@ namespace UnityEngine
     /// <summary>A C# object that the Java side calls by method name.</summary>
     public class AndroidJavaProxy
     {
-        public readonly string javaInterface;
-        public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
+        public AndroidJavaProxy(string javaInterface) { }
         public virtual AndroidJavaObject Invoke(string methodName, object[] args)
         {
             GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, args);

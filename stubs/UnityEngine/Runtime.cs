@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
@@ -49,9 +50,25 @@ namespace UnityEngine
         public static void DeleteAll() { Data.Clear(); Save(); }
     }
 
+    /// <summary>Writes and reads public fields; as Unity's does, it writes a null list or array field as empty.</summary>
     public static class JsonUtility
     {
-        static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+        static readonly JsonSerializerOptions options = new JsonSerializerOptions
+        {
+            IncludeFields = true,
+            TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { EmptyForNull } }
+        };
+
+        static void EmptyForNull(JsonTypeInfo info)
+        {
+            foreach (var p in info.Properties.Where(p => p.Get != null && typeof(System.Collections.IList).IsAssignableFrom(p.PropertyType)))
+            {
+                var get = p.Get;
+                var type = p.PropertyType;
+                p.Get = o => get(o) ?? (type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
+            }
+        }
+
         public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
         public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
     }
@@ -66,11 +83,11 @@ namespace UnityEngine
         internal static void EndFrame() { down.Clear(); }
     }
 
-    public struct Resolution { public int width, height; }
+    public struct Resolution { public int height; }
 
     public static class Screen
     {
-        public static Resolution currentResolution = new Resolution { width = 1920, height = 1080 };
+        public static Resolution currentResolution = new Resolution { height = 1080 };
     }
 
     public class Logger
