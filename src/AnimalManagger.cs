@@ -166,6 +166,9 @@ public class AnimalManagger : MonoBehaviour, IHappy
         if (!isMenu && timerMakeChild >= 0)
         { 
           timerMakeChild -= Time.deltaTime;
+          // At zero the tank asks its animals to pair, as the space key does.
+          if (timerMakeChild < 0)
+              FindFishToMakeChild();
         }
     }
 

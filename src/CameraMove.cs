@@ -22,6 +22,7 @@ public class CameraMove : MonoBehaviour
 
     public void InstanseMoveToTarget(Vector3 _target)
     {
+        target = _target;
         transform.position = _target + diff;
     }
 
@@ -32,7 +33,7 @@ public class CameraMove : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs whether or not SetTarget was called; until then target is Vector3.zero.
+    /// Runs whether or not a target was set; until then target is Vector3.zero.
     /// </summary>
     void Update()
     {

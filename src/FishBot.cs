@@ -340,8 +340,11 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
     }
     void Die()
     {
-        // The state is set directly, bypassing canChangeState, so Die always wins.
+        // The state is set directly, bypassing canChangeState, so Die always wins; the running
+        // state coroutine stops, so no later swim state replaces it.
         stateFish = StateFish.Die;
+        if (stateCoroutine != null)
+            StopCoroutine(stateCoroutine);
         timerFishs[0].canCheckTimer = false;
         timerFishs[2].canCheckTimer = false;
         timerFishs[3].canCheckTimer = false;
@@ -368,14 +371,17 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
     }
 
     /// <summary>
-    /// Drops whatever the fish was doing and starts wandering again after a 1 s pause.
+    /// Drops whatever the fish was doing and starts wandering again after a 1 s pause, unless it
+    /// is dead. The pause is the state coroutine, so a new state taken meanwhile stops it.
     /// </summary>
     void FreeState()
     {
+        if (stateFish == StateFish.Die)
+            return;
         stateFish = StateFish.None;
         if (stateCoroutine != null)
             StopCoroutine(stateCoroutine);
-        StartCoroutine(WaitingForFreeSwimCoroutine());
+        stateCoroutine = StartCoroutine(WaitingForFreeSwimCoroutine());
 
     }
     //Swim to Worm
@@ -467,9 +473,9 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
             {
                 Debug.Log("Уже при зачатии потярялся   партнер ");
             }
-            // Only the mother spawns the effect, at the midpoint of the two fish. This needs
-            // parrent to be set.
-            if (isMama)
+            // Only the mother spawns the effect, at the midpoint of the two fish, so only while
+            // parrent is set.
+            else if (isMama)
             {
                 var part = Instantiate(PrefabManagger.Instance.loveParticle, (transform.position + parrent.transform.position) / 2, Quaternion.identity);
                 GameManager.Instance.SoundPlay("WowEffect");

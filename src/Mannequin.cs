@@ -51,7 +51,10 @@ public class Mannequin : MonoBehaviour
         {
             item.gameObject.layer = LayerMask.NameToLayer("Shop");
         }
-        // Each call allocates a new 256x256 texture with a 16-bit depth buffer.
+        // Each call allocates a new 256x256 texture with a 16-bit depth buffer; the reused
+        // camera's previous one is destroyed.
+        if (camera.targetTexture != null)
+            Destroy(camera.targetTexture);
         texture = new RenderTexture(256, 256, 16);
         camera.targetTexture = texture;
         // Physics parts are stripped so the preview takes no part in collisions; DestroyImmediate

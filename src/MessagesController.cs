@@ -178,9 +178,6 @@ public class MessagesController : MonoBehaviour
             yield return 0;
         }
         yield return new WaitForSecondsRealtime(2f);
-        // Clearing isShow before the fade-out lets a notice added during the fade-out start at
-        // once instead of waiting.
-        isShow = false;
         fadeColor.a = 0f;
         toShow = 0.5f;
 
@@ -193,7 +190,9 @@ public class MessagesController : MonoBehaviour
         }
         textMassage.gameObject.SetActive(false);
         plateMassage.gameObject.SetActive(false);
-        // Chains to the next queued notice, if any.
+        // Cleared only after the fade-out, so a notice added during it waits its turn; chains to
+        // the next queued notice, if any.
+        isShow = false;
         ShowMassage();
     }
 

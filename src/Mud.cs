@@ -32,8 +32,8 @@ IPointerUpHandler, IPointerExitHandler
         transform.localScale = Vector3.Lerp(transform.localScale, startLocalScale, speedScale * Time.deltaTime);
         if (canCount)
         {
-            // On the first counted frame, start from the current pointer position so no jump is
-            // subtracted from life.
+            // On the first counted frame after the pointer comes back, start from the current
+            // pointer position so no jump is subtracted from life.
             if (oldMousePosition == Vector3.zero)
             {
                 oldMousePosition = Input.mousePosition;
@@ -80,10 +80,12 @@ IPointerUpHandler, IPointerExitHandler
     public void OnPointerUp(PointerEventData eventData)
     {
         canCount = false;
+        oldMousePosition = Vector3.zero;
     }
 
     public void OnPointerExit(PointerEventData eventData)
     {
         canCount = false;
+        oldMousePosition = Vector3.zero;
     }
 }

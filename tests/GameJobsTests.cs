@@ -77,10 +77,14 @@ public class GameJobsTests : Play
         Press("ButtonFeed0");
         Assert.Equal(39, Coins);
         Assert.NotNull(Find<Worm>());
-        Wait(20);
+        for (int i = 0; i < 400 && Find<Worm>() != null; i++)
+            Wait(0.05f);
         Assert.Null(Find<Worm>());
         Assert.Equal(3, animal.Satiety);
         Assert.Equal(exp + 5, PlayerPrefs.GetInt("totalExp"));
+        Press("ButtonFeed0");
+        Wait(20);
+        Assert.Null(Find<Worm>());
     }
 
     [Fact]
@@ -218,6 +222,11 @@ public class GameJobsTests : Play
         Assert.Contains("sold all decorations", Text("MessageText"));
         Wait(4);
         Assert.False(Open("MessageText"));
+        MessagesController.Insatance.Add(MessagesController.MessageKind.NewFish);
+        Wait(2.7f);
+        MessagesController.Insatance.Add(MessagesController.MessageKind.SellDecor);
+        Wait(0.5f);
+        Assert.Contains("sold all decorations", Text("MessageText"));
     }
 
     [Fact]
@@ -228,6 +237,9 @@ public class GameJobsTests : Play
         var camera = Find<CameraMove>();
         Wait(10);
         Assert.True(Vector3.Distance(camera.transform.position, new Vector3(30, 0, 0) + camera.diff) < 0.5f);
+        camera.InstanseMoveToTarget(Vector3.zero);
+        Wait(1);
+        Assert.Equal(camera.diff, camera.transform.position);
         ShopController.Instance.AddMoney(200);
         Buy(7);
         Assert.Equal(6, Tank.fishs.Count);

@@ -32,10 +32,18 @@ public class RulesTests : Play
         animal.WormAddNew();
         animal.SwimToGirl();
         Assert.Equal(FishBot.StateFish.Die, animal.stateFish);
+        Buy(2);
+        Wait(31);
+        Press("ButtonFeed0");
+        var chaser = Tank.fishs[1];
+        chaser.ActionDie();
+        Wait(5);
+        Assert.Null(Find<Worm>());
+        Assert.Equal(FishBot.StateFish.Die, chaser.stateFish);
     }
 
     [Fact]
-    public void MatingIsNotInterruptedByFood()
+    public void MatingIsNotInterruptedByFoodButByDeath()
     {
         StartGame();
         HappyPair();
@@ -43,6 +51,24 @@ public class RulesTests : Play
             Wait(0.05f);
         Press("ButtonFeed0");
         Assert.All(Tank.fishs, a => Assert.Equal(FishBot.StateFish.MakeChild, a.stateFish));
+        var dying = Tank.fishs.Single(a => a.isMama);
+        dying.ActionDie();
+        Wait(8);
+        Assert.Equal(FishBot.StateFish.Die, dying.stateFish);
+        Assert.False(dying.withBaby);
+    }
+
+    [Fact]
+    public void TheTankPairsItsAnimalsWhenItsTimerRunsOut()
+    {
+        StartGame();
+        Wait(5);
+        Buy(2);
+        Press("ButtonShop");
+        Press("ButtonBuyDecor0");
+        Press("ButtonCloseShop");
+        Wait(37);
+        Assert.All(Tank.fishs, a => Assert.NotNull(a.parrent));
     }
 
     [Fact]
