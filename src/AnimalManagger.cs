@@ -173,8 +173,8 @@ public class AnimalManagger : MonoBehaviour, IHappy
     }
 
     /// <summary>
-    /// Pairs at most one couple per call, the first mama with a same-type papa. The timer becomes
-    /// 20, or 40 once a pair is chosen, even if the cap later stops it.
+    /// Pairs at most one couple per call: the first happy male, as papa, with a same-type female.
+    /// The timer becomes 20, or 40 once a pair is chosen, even if the cap later stops it.
     /// </summary>
     public void FindFishToMakeChild()
     {
@@ -196,12 +196,12 @@ public class AnimalManagger : MonoBehaviour, IHappy
         {
             for (int x = 0; x < fishReadyToMama.Count; x++)
             {
-                // Every mama is also in the papa list, so p != mama keeps a fish from pairing with
-                // itself.
-                FishBot target = fishReadyToPapa.FirstOrDefault(p => p.typeInt == fishReadyToMama[x].typeInt && p != fishReadyToMama[x]);
+                // fishReadyToMama holds the happy males (CheckCanFindGIrl); each is also in the
+                // papa list, so p != it keeps a fish from pairing with itself. The female is the mama.
+                FishBot target = fishReadyToPapa.FirstOrDefault(p => p.typeInt == fishReadyToMama[x].typeInt && p != fishReadyToMama[x] && p.isMale != fishReadyToMama[x].isMale);
                 if (target)
                 {
-                    FishSwimToMakeChild(target, fishReadyToMama[x]);
+                    FishSwimToMakeChild(fishReadyToMama[x], target);
                     timerMakeChild = 40;
                     Debug.Log("Love FishSwimToMakeChild");
                     break;

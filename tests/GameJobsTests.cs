@@ -95,6 +95,7 @@ public class GameJobsTests : Play
         int exp = PlayerPrefs.GetInt("totalExp");
         Wait(12);
         var mother = Tank.fishs.Single(a => a.isMama);
+        Assert.False(mother.isMale);
         Assert.True(mother.withBaby);
         Wait(22);
         Assert.Equal(3, Tank.fishs.Count);

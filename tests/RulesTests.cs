@@ -72,6 +72,23 @@ public class RulesTests : Play
     }
 
     [Fact]
+    public void TheTankPairsNoTwoMales()
+    {
+        StartGame();
+        ShopController.Instance.AddMoney(100);
+        Buy(4);
+        Press("ButtonShop");
+        Press("ButtonBuyDecor0");
+        Press("ButtonCloseShop");
+        Wait(31);
+        foreach (var female in Tank.fishs.Where(a => !a.isMale).ToList())
+            ShopController.Instance.SellFish(female);
+        Assert.All(Tank.fishs, a => Assert.True(a.CheckCanFindGIrl()));
+        Tank.FindFishToMakeChild();
+        Assert.All(Tank.fishs, a => Assert.Null(a.parrent));
+    }
+
+    [Fact]
     public void TheTankKeepsItsAreaCountsYoungTwiceAndPicksMales()
     {
         StartGame();
