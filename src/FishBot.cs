@@ -568,6 +568,9 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
                 Debug.Log("Родила рыба которая уже рожала ");
             }
         }
+        // The Die countdown paused at mating runs again, except for a mother carrying young, whose
+        // countdown resumes at birth.
+        timerFishs[1].canCheckTimer = !withBaby;
         FreeState();
     }
     IEnumerator WaitingForFreeSwimCoroutine()

@@ -101,6 +101,7 @@ public class GameJobsTests : Play
         Assert.Equal(3, Tank.fishs.Count);
         Assert.False(Tank.fishs[2].adult);
         Assert.Equal(mother.material, Tank.fishs[2].material);
+        Assert.InRange(Tank.fishs.Single(a => a.isMale).activeTimer, 200, 230);
         Assert.Equal(exp + 20 + 30, PlayerPrefs.GetInt("totalExp"));
     }
 
