@@ -173,7 +173,8 @@ public class AnimalManagger : MonoBehaviour, IHappy
     }
 
     /// <summary>
-    /// Pairs at most one couple per call: the first happy male, as papa, with a same-type female.
+    /// Pairs at most one couple per call: the first happy male, as papa, with a same-type female
+    /// that has not bred, as FishBot.FindGirl picks.
     /// The timer becomes 20, or 40 once a pair is chosen, even if the cap later stops it.
     /// </summary>
     public void FindFishToMakeChild()
@@ -198,7 +199,7 @@ public class AnimalManagger : MonoBehaviour, IHappy
             {
                 // fishReadyToMama holds the happy males (CheckCanFindGIrl); each is also in the
                 // papa list, so p != it keeps a fish from pairing with itself. The female is the mama.
-                FishBot target = fishReadyToPapa.FirstOrDefault(p => p.typeInt == fishReadyToMama[x].typeInt && p != fishReadyToMama[x] && p.isMale != fishReadyToMama[x].isMale);
+                FishBot target = fishReadyToPapa.FirstOrDefault(p => p.typeInt == fishReadyToMama[x].typeInt && p != fishReadyToMama[x] && p.isMale != fishReadyToMama[x].isMale && !p.haveBaby);
                 if (target)
                 {
                     FishSwimToMakeChild(fishReadyToMama[x], target);

@@ -72,18 +72,17 @@ public class RulesTests : Play
     }
 
     [Fact]
-    public void TheTankPairsNoTwoMales()
+    public void TheTankPairsAMaleOnlyWithAFemaleThatHasNotBred()
     {
         StartGame();
-        ShopController.Instance.AddMoney(100);
         Buy(4);
-        Press("ButtonShop");
-        Press("ButtonBuyDecor0");
-        Press("ButtonCloseShop");
         Wait(31);
-        foreach (var female in Tank.fishs.Where(a => !a.isMale).ToList())
-            ShopController.Instance.SellFish(female);
-        Assert.All(Tank.fishs, a => Assert.True(a.CheckCanFindGIrl()));
+        Tank.fishs.ForEach(a => a.Satiety = 3);
+        var females = Tank.fishs.Where(a => !a.isMale).ToList();
+        females.ForEach(a => a.haveBaby = true);
+        Tank.FindFishToMakeChild();
+        Assert.All(Tank.fishs, a => Assert.Null(a.parrent));
+        females.ForEach(ShopController.Instance.SellFish);
         Tank.FindFishToMakeChild();
         Assert.All(Tank.fishs, a => Assert.Null(a.parrent));
     }
