@@ -151,7 +151,7 @@ public static class Scenes
         BuildFishInfo(gm, ui);
         BuildAquariumInfo(gm, ui, holder);
 
-        var showHide = Obj("ShowHide").AddComponent<Wkf6292LezNm6239KgTlhQ4899SnPSeyLzLUrhV.ShowHide>();
+        var showHide = Obj("ShowHide").AddComponent<Menus.ShowHide>();
         showHide.menu = new[] { gm.popupShop, gm.popupPause };
         showHide.buttonOne = Btn("ButtonBack", ui, () =>
         {

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-using yridZfhaioy9357YpXqU6040fFtnyoU3635I;
+using Encryption;
 
 /// <summary>Jobs 18 to 25: the Menu scene, the loading screen, and the library parts.</summary>
 public class OtherJobsTests : Play

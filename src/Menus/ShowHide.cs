@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Wkf6292LezNm6239KgTlhQ4899SnPSeyLzLUrhV
+namespace Menus
 {
     /// <summary>
     /// Shows buttonOne and buttonTwo only while at least one menu entry is itself active. Null

@@ -3,7 +3,7 @@ using System.IO;
 using System.Text;
 using System.Security.Cryptography;
 
-namespace yridZfhaioy9357YpXqU6040fFtnyoU3635I
+namespace Encryption
 {
 	public static class Crypt
     {
