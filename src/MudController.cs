@@ -121,7 +121,7 @@ public class MudController : MonoBehaviour, IHappy
         // the box.
         Vector3 newPos = new Vector3(pos.x, pos.y + Random.Range(-3f, 3f), pos.z + Random.Range(-3f, 3f));
         newPos = GetPositinInArea(newPos);
-        GameObject clone = ((GameObject)Instantiate(PrefabManagger.Instance.mud, newPos, Quaternion.Euler(Random.Range(0, 360), 0, 0)));
+        GameObject clone = Instantiate(PrefabManagger.Instance.mud, newPos, Quaternion.Euler(Random.Range(0, 360), 0, 0));
         muds.Add(clone.GetComponent<Mud>());
     }
     private void MakeMud()
@@ -143,7 +143,7 @@ public class MudController : MonoBehaviour, IHappy
                 // the box.
                 Vector3 posMud = transform.position + new Vector3(transform.localScale.x / 2, Random.Range(-transform.localScale.y / 2, transform.localScale.y / 2), Random.Range(-transform.localScale.z / 2, transform.localScale.z / 2));
                 MessagesController.Insatance.Add(MessagesController.MessageKind.DirtyAqua);
-                GameObject clone = ((GameObject)Instantiate(PrefabManagger.Instance.mud, posMud, Quaternion.Euler(Random.Range(0, 0), 0, 0)));
+                GameObject clone = Instantiate(PrefabManagger.Instance.mud, posMud, Quaternion.Euler(Random.Range(0, 0), 0, 0));
                 muds.Add(clone.GetComponent<Mud>());
             }
         }
