@@ -190,7 +190,7 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
     {
         // A juvenile shows the Adult countdown and an adult shows the Die countdown, rounded to
         // two digits: 7.4 gives "07".
-        return (!adult ? timerFishs[0].timerToEndCurrent : timerFishs[1].timerToEndCurrent).ToString("00");
+        return (!adult ? timerFishs[(int)TimerName.Adult].timerToEndCurrent : timerFishs[(int)TimerName.Die].timerToEndCurrent).ToString("00");
     }
     public void OnPointerDown(PointerEventData eventData)
     {
@@ -213,17 +213,17 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
         // lifeTime times a multiplier: 100 × 0.5 gives 50 s. Note that ToFindGirl reads
         // livingParams[5] and WithBaby reads [3].
         timerFishs = new TimerFish[5];
-        timerFishs[0] = new TimerFish(TimerName.Adult, timer * CloudLoadedParam.Instance.livingParams[0].timeMultiple, ActionAdult);
-        timerFishs[1] = new TimerFish(TimerName.Die, timer * CloudLoadedParam.Instance.livingParams[1].timeMultiple, ActionDie);
-        timerFishs[2] = new TimerFish(TimerName.Hangry, timer * CloudLoadedParam.Instance.livingParams[2].timeMultiple, ActionHangry);
-        timerFishs[3] = new TimerFish(TimerName.ToFindGirl, timer * CloudLoadedParam.Instance.livingParams[5].timeMultiple, FindGirl);
-        timerFishs[4] = new TimerFish(TimerName.WithBaby, timer * CloudLoadedParam.Instance.livingParams[3].timeMultiple, GiveBirth);
+        timerFishs[(int)TimerName.Adult] = new TimerFish(TimerName.Adult, timer * CloudLoadedParam.Instance.livingParams[0].timeMultiple, ActionAdult);
+        timerFishs[(int)TimerName.Die] = new TimerFish(TimerName.Die, timer * CloudLoadedParam.Instance.livingParams[1].timeMultiple, ActionDie);
+        timerFishs[(int)TimerName.Hangry] = new TimerFish(TimerName.Hangry, timer * CloudLoadedParam.Instance.livingParams[2].timeMultiple, ActionHangry);
+        timerFishs[(int)TimerName.ToFindGirl] = new TimerFish(TimerName.ToFindGirl, timer * CloudLoadedParam.Instance.livingParams[5].timeMultiple, FindGirl);
+        timerFishs[(int)TimerName.WithBaby] = new TimerFish(TimerName.WithBaby, timer * CloudLoadedParam.Instance.livingParams[3].timeMultiple, GiveBirth);
 
         // Only one of Adult and Die runs at a time. ActionAdult later swaps them. WithBaby starts
         // only after mating.
-        timerFishs[adult ? 1 : 0].canCheckTimer = true;
-        timerFishs[2].canCheckTimer = adult;
-        timerFishs[3].canCheckTimer = adult;
+        timerFishs[(int)(adult ? TimerName.Die : TimerName.Adult)].canCheckTimer = true;
+        timerFishs[(int)TimerName.Hangry].canCheckTimer = adult;
+        timerFishs[(int)TimerName.ToFindGirl].canCheckTimer = adult;
 
         speedMultiply = 1;
 
@@ -232,8 +232,8 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
     void FindGirl()
     {
         // Re-arm first, so the search repeats even when the checks below return early.
-        timerFishs[3].timerEnd = false;
-        timerFishs[3].timerToEndCurrent = timerFishs[3].timerToEndStart;
+        timerFishs[(int)TimerName.ToFindGirl].timerEnd = false;
+        timerFishs[(int)TimerName.ToFindGirl].timerToEndCurrent = timerFishs[(int)TimerName.ToFindGirl].timerToEndStart;
 
         // Proverka  
         if (!adult)
@@ -288,17 +288,17 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
         else
         {
             haveBaby = false;
-            timerFishs[4].timerToEndCurrent = timerFishs[4].timerToEndStart;
-            timerFishs[4].timerEnd = false;
+            timerFishs[(int)TimerName.WithBaby].timerToEndCurrent = timerFishs[(int)TimerName.WithBaby].timerToEndStart;
+            timerFishs[(int)TimerName.WithBaby].timerEnd = false;
         }
         animalCustomize.SetWithBaby(false);
 
         withBaby = false;
 
         // reset timer
-        timerFishs[4].canCheckTimer = false;
+        timerFishs[(int)TimerName.WithBaby].canCheckTimer = false;
         // For the mother, the Die countdown stopped at mating resumes here.
-        timerFishs[1].canCheckTimer = true;
+        timerFishs[(int)TimerName.Die].canCheckTimer = true;
 
     }
     public void ActionAdult()
@@ -320,10 +320,10 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
             animalCustomize.SetParam(false, material, false);
         }
         adult = true;
-        timerFishs[0].canCheckTimer = false; // timer Adult End
-        timerFishs[1].canCheckTimer = true;
-        timerFishs[2].canCheckTimer = true;  // timer hangry activate
-        timerFishs[3].canCheckTimer = true;
+        timerFishs[(int)TimerName.Adult].canCheckTimer = false; // timer Adult End
+        timerFishs[(int)TimerName.Die].canCheckTimer = true;
+        timerFishs[(int)TimerName.Hangry].canCheckTimer = true;  // timer hangry activate
+        timerFishs[(int)TimerName.ToFindGirl].canCheckTimer = true;
         Debug.Log("ActionAdult");
         // Juveniles never chase worms, so a new adult goes after any worm already in the tank.
         if (parrentMannager.FindWorm(transform.position) != null)
@@ -345,9 +345,9 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
         stateFish = StateFish.Die;
         if (stateCoroutine != null)
             StopCoroutine(stateCoroutine);
-        timerFishs[0].canCheckTimer = false;
-        timerFishs[2].canCheckTimer = false;
-        timerFishs[3].canCheckTimer = false;
+        timerFishs[(int)TimerName.Adult].canCheckTimer = false;
+        timerFishs[(int)TimerName.Hangry].canCheckTimer = false;
+        timerFishs[(int)TimerName.ToFindGirl].canCheckTimer = false;
         GameManager.Instance.SoundPlay("Dead");
         speed = 0;
         if (agent != null)
@@ -364,9 +364,9 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
     {
         // From full, the fish dies on the fourth tick: 3→2→1→0→-1.
         Satiety -= 1;
-        timerFishs[2].canCheckTimer = true;
-        timerFishs[2].timerEnd = false;
-        timerFishs[2].timerToEndCurrent = timerFishs[2].timerToEndStart;
+        timerFishs[(int)TimerName.Hangry].canCheckTimer = true;
+        timerFishs[(int)TimerName.Hangry].timerEnd = false;
+        timerFishs[(int)TimerName.Hangry].timerToEndCurrent = timerFishs[(int)TimerName.Hangry].timerToEndStart;
         Debug.Log("ActionHangry");
     }
 
@@ -467,7 +467,7 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
             speedMultiply = 0;
 
             stateFish = StateFish.MakeChild;
-            timerFishs[1].canCheckTimer = false;
+            timerFishs[(int)TimerName.Die].canCheckTimer = false;
 
             if (parrent == null)
             {
@@ -561,7 +561,7 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
                 ExperienceLevel.CompleteMission(TaskType.MakeAChild);
                 animalCustomize.SetWithBaby(true);
                 withBaby = true;
-                timerFishs[4].canCheckTimer = true;
+                timerFishs[(int)TimerName.WithBaby].canCheckTimer = true;
             }
             else
             {
@@ -570,7 +570,7 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
         }
         // The Die countdown paused at mating runs again, except for a mother carrying young, whose
         // countdown resumes at birth.
-        timerFishs[1].canCheckTimer = !withBaby;
+        timerFishs[(int)TimerName.Die].canCheckTimer = !withBaby;
         FreeState();
     }
     IEnumerator WaitingForFreeSwimCoroutine()
@@ -598,10 +598,10 @@ public class FishBot : MonoBehaviour, IPointerDownHandler
         {
             Timers();
             // Mirrors the shown countdown: Adult for juveniles, Die for adults.
-            activeTimer = timerFishs[adult ? 1 : 0].timerToEndCurrent;
+            activeTimer = timerFishs[(int)(adult ? TimerName.Die : TimerName.Adult)].timerToEndCurrent;
             // Overwrites the flag every frame, so the search timer runs only while the fish
             // qualifies.
-            timerFishs[3].canCheckTimer = CheckCanFindGIrl();
+            timerFishs[(int)TimerName.ToFindGirl].canCheckTimer = CheckCanFindGIrl();
         }
     }
 
