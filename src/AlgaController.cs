@@ -58,8 +58,8 @@ public class AlgaController : MonoBehaviour, IHappy
     /// </summary>
     public void AddOnMap(int num, int pos)
     {
-        var prefabs = ShopController.Instance.decorShop.Decors[num];
-        var newObj = Instantiate(prefabs, Plan1[pos].position, prefabs.transform.rotation);
+        var prefab = ShopController.Instance.decorShop.Decors[num];
+        var newObj = Instantiate(prefab, Plan1[pos].position, prefab.transform.rotation);
         freePosition.Remove(Plan1[pos]);
         newObj.transform.parent = algasParrent;
         commonHappy += ShopController.Instance.decorShop.HappyByIndex(num);
@@ -84,14 +84,14 @@ public class AlgaController : MonoBehaviour, IHappy
     /// </summary>
     public void AddAlga(int _num)
     {
-        var tnsf = freePosition[UnityEngine.Random.Range(0, freePosition.Count)];
-        var pos = Array.IndexOf(Plan1, tnsf);
+        var point = freePosition[UnityEngine.Random.Range(0, freePosition.Count)];
+        var pos = Array.IndexOf(Plan1, point);
 
         // The choice is stored both in PlayerPrefs and in the campaign save.
         PlayerPrefs.SetInt("alga_" + pos, _num);
         SaveDecor(pos, _num);
 
-        GameObject newPart = Instantiate(PrefabManagger.Instance.adultParticle, Plan1[pos].transform.position, Quaternion.identity);
+        Instantiate(PrefabManagger.Instance.adultParticle, Plan1[pos].transform.position, Quaternion.identity);
         AddOnMap(_num, pos);
     }
 
@@ -138,8 +138,7 @@ public class AlgaController : MonoBehaviour, IHappy
         int index = 0;
         for (int x = 0; x < freePosition.Count; x++)
         {
-            var hh = freePosition[x].position;
-            if (hh.x < min)
+            if (freePosition[x].position.x < min)
             {
                 index = x;
                 min = freePosition[x].position.x;
@@ -183,8 +182,8 @@ public class AlgaController : MonoBehaviour, IHappy
         AnalyticsPack.Analytics.Instance.events.SendEventByName("Sell Item", "All decor", string.Empty);
         // GetComponentsInChildren includes algasParrent itself, hence the check below.
         // Grandchildren are destroyed along with their parents.
-        var mass = algasParrent.GetComponentsInChildren<Transform>();
-        foreach (var el in mass)
+        var children = algasParrent.GetComponentsInChildren<Transform>();
+        foreach (var el in children)
         {
             if (el != algasParrent) GameObject.Destroy(el.gameObject);
         }

@@ -61,11 +61,11 @@ public class AnimalManagger : MonoBehaviour, IHappy
 
     public bool CheckPointInArea(Vector3 pos)
     { 
-        var vec3 = startPosition - pos;
-        vec3 = new Vector3(Mathf.Abs(vec3.x), Mathf.Abs(vec3.y), Mathf.Abs(vec3.z)); 
-        // Vector3.Min equals vec3 only when every axis offset is within the half size, boundaries
+        var offset = startPosition - pos;
+        offset = new Vector3(Mathf.Abs(offset.x), Mathf.Abs(offset.y), Mathf.Abs(offset.z)); 
+        // Vector3.Min equals offset only when every axis offset is within the half size, boundaries
         // included.
-        if (Vector3.Min(vec3, startLocalScale/2) == vec3)
+        if (Vector3.Min(offset, startLocalScale/2) == offset)
         {
             return true; 
         }
@@ -278,16 +278,16 @@ public class AnimalManagger : MonoBehaviour, IHappy
         {
             val = pos;
         }
-        var new_param = ShopController.Instance.animalShop.Animals[param.animalType];
+        var prefab = ShopController.Instance.animalShop.Animals[param.animalType];
 
-        var new_animal = Instantiate(new_param, animalParrent);
+        var newAnimal = Instantiate(prefab, animalParrent);
         // pos is local to animalParrent.
-        new_animal.transform.localPosition = val;
-        ShopController.Instance.animalShop.InitParamFish(new_animal, param.animalType);
-        new_animal.parrentMannager = this;
-        new_animal.Initialization(param);
-        fishs.Add(new_animal);
-        return new_animal.GetComponent<FishBot>();
+        newAnimal.transform.localPosition = val;
+        ShopController.Instance.animalShop.InitParamFish(newAnimal, param.animalType);
+        newAnimal.parrentMannager = this;
+        newAnimal.Initialization(param);
+        fishs.Add(newAnimal);
+        return newAnimal;
     }
 
     public Worm FindWorm(Vector3 pos)

@@ -32,9 +32,8 @@ public class Cavar : MonoBehaviour
         // Spin of 0.5 to 0.6 degrees per frame. The integer Random.Range(0, 2) gives 0 or 1, which
         // picks the direction.
         speedRotate = Random.Range(0.5f, 0.6f);
-        int _rND = Random.Range(0, 2);
-        int _set = (_rND == 1 ? 1 : -1);
-        speedRotate =  _set*speedRotate;
+        int side = Random.Range(0, 2);
+        speedRotate = (side == 1 ? 1 : -1) * speedRotate;
 
     }
 
@@ -59,10 +58,10 @@ public class Cavar : MonoBehaviour
                 // The integer range excludes 5, so each hatch adds 2 to 4 fish, mission credits
                 // and messages. Destroy is deferred to the end of the frame, so every pass of the
                 // loop runs.
-                int _rND = Random.Range(2, 5);
-                while (_rND > 0)
+                int young = Random.Range(2, 5);
+                while (young > 0)
                 {
-                    _rND--;
+                    young--;
                     PlayerPrefs.SetInt("CountFishType" + typeFish, PlayerPrefs.GetInt("CountFishType" + typeFish, 0) + 1);
                     ExperienceLevel.CompleteMission(TaskType.GrowAChild);
                     MessagesController.Insatance.Add(MessagesController.MessageKind.bornNew);

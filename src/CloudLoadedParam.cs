@@ -71,15 +71,12 @@ public class CloudLoadedParam : MonoBehaviour {
         }
     }
 
-	static Func<DecorParam, float> dv;
-
 	/// <summary>
 	/// Returns the row whose satiety equals the argument exactly. The log lines do not stop
 	/// execution, and First throws InvalidOperationException when no row matches.
 	/// </summary>
 	public SatietyParam GetSatietyParam(int _satiety)
 	{
-		SatietyParam s = new SatietyParam();
 		if(satietyParams == null)
 		{
 			Debug.LogError("Данные по сытости не загружены");
@@ -88,8 +85,7 @@ public class CloudLoadedParam : MonoBehaviour {
 		{
 			Debug.LogError("Данные по сытости не загружены");
 		}
-		s = satietyParams.First(p => p.satiety == _satiety);
-		return s;
+		return satietyParams.First(p => p.satiety == _satiety);
 	}
 
 	void Start()

@@ -87,9 +87,7 @@ public class ExperienceLevel : MonoBehaviour
         {
             initialized = true;
 
-            CloudMission[] cMissions = null;
-
-            cMissions = SheetReader.ReadSheet<CloudMission>(GameManager.balanceSheetId, "LevelExp");
+            CloudMission[] cMissions = SheetReader.ReadSheet<CloudMission>(GameManager.balanceSheetId, "LevelExp");
 
             // Enum.Parse throws on a task name that is not a TaskType member, which stops the rest
             // of the loading.
@@ -140,8 +138,8 @@ public class ExperienceLevel : MonoBehaviour
     /// </summary>
     public void RecountLevel()
     {
-        int readEXp = PlayerPrefs.GetInt("totalExp", 0);
-        totalExp = readEXp;
+        int readExp = PlayerPrefs.GetInt("totalExp", 0);
+        totalExp = readExp;
         count = 0;
         toNextLevelTotal = progressStep;
         incurrentLevel = progressStep;
@@ -152,15 +150,15 @@ public class ExperienceLevel : MonoBehaviour
         // 1) and ShowLevel is not called.
         for (int i = 0; i < 100; i++)
         {
-            if ((readEXp - progressStep * (i + 1)) >= 0)
+            if ((readExp - progressStep * (i + 1)) >= 0)
             {
-                readEXp -= (progressStep * (i + 1));
+                readExp -= (progressStep * (i + 1));
             }
             else
             {
                 count = i;
                 toNextLevelTotal = progressStep * (i + 1);
-                incurrentLevel = readEXp;
+                incurrentLevel = readExp;
                 progress = ((float)incurrentLevel / toNextLevelTotal);
                 GameManager.Instance.ShowLevel();
                 return;

@@ -17,15 +17,13 @@ public class Fases : MonoBehaviour {
 			// Only positive values get a plus; zero shows "0" and negatives keep their minus sign.
 			textHappyRate.text = (value <= 0 ? string.Empty : "+")+ value.ToString();
 			// The index is clamped to 0..3, so faces needs at least four sprites.
-			int _idx = Mathf.Clamp(value, 0, 3);
-			face.sprite = faces[_idx];
+			face.sprite = faces[Mathf.Clamp(value, 0, 3)];
 		}
 	}
 
 	public void ShowGlade(int faceint, int rate)
 	{
-		int _idx = Mathf.Clamp(faceint, 0, 3);
-		face.sprite = faces[_idx];   
+		face.sprite = faces[Mathf.Clamp(faceint, 0, 3)];
 		textHappyRate.text = (rate <= 0 ? string.Empty : "+") + rate.ToString();
 		happyRate = rate;
 	}
