@@ -10,11 +10,11 @@ using UnityEngine.UI;
 using Xunit;
 using Encryption;
 
-/// <summary>Jobs 18 to 25: the Menu scene, the loading screen, and the library parts.</summary>
-public class OtherJobsTests : Play
+/// <summary>The Menu scene, the loading screen, and the library parts.</summary>
+public class MenuLoadingAndLibraryTests : Play
 {
     [Fact]
-    public void Job18_TheMenuTankShowsFiveDisplayAnimals()
+    public void TheMenuTankShowsFiveDisplayAnimals()
     {
         Host.Start(Scenes.Menu);
         var display = UnityEngine.Object.FindObjectsOfType<FishBot>().Where(f => f.parrentMannager.isMenu).ToList();
@@ -23,7 +23,7 @@ public class OtherJobsTests : Play
     }
 
     [Fact]
-    public void Job19_LevelButtonsShowStarsAndLoadTheGame()
+    public void LevelButtonsShowStarsAndLoadTheGame()
     {
         Host.Start(Scenes.Menu);
         var level = GameObject.Find("ButtonLevel2").GetComponent<LevelButton>();
@@ -40,7 +40,7 @@ public class OtherJobsTests : Play
     }
 
     [Fact]
-    public void Job20_TheLoadingScreenListsTheLoadsAndTheCharacters()
+    public void TheLoadingScreenListsTheLoadsAndTheCharacters()
     {
         foreach (var loader in new[] { typeof(AdsLoader), typeof(SheetReader) })
         {
@@ -63,20 +63,20 @@ public class OtherJobsTests : Play
     }
 
     [Fact]
-    public void Job21_EventManagerCallsItsListenersUntilRemoved()
+    public void EventManagerCallsItsListenersUntilRemoved()
     {
         int calls = 0;
         UnityEngine.Events.UnityAction count = () => calls++;
-        EventManager.TriggerEvent("job21");
-        EventManager.AddEventListener("job21", count);
-        EventManager.TriggerEvent("job21");
-        EventManager.RemoveEventListener("job21", count);
-        EventManager.TriggerEvent("job21");
+        EventManager.TriggerEvent("test_event");
+        EventManager.AddEventListener("test_event", count);
+        EventManager.TriggerEvent("test_event");
+        EventManager.RemoveEventListener("test_event", count);
+        EventManager.TriggerEvent("test_event");
         Assert.Equal(1, calls);
     }
 
     [Fact]
-    public void Job22_CryptRoundTripsAndRefusesAnEmptyKey()
+    public void CryptRoundTripsAndRefusesAnEmptyKey()
     {
         string des = Crypt.TripleDesEncryptBase64("aviary №1", "key");
         Assert.NotEqual("aviary №1", des);
@@ -88,7 +88,7 @@ public class OtherJobsTests : Play
     }
 
     [Fact]
-    public void Job23_TheBeaconPluginStartsOncePerProcessAndNotWithoutAKey()
+    public void TheBeaconPluginStartsOncePerProcessAndNotWithoutAKey()
     {
         Host.Start(Scenes.Loading);
         Assert.DoesNotContain("[jvm]", Console(() =>
@@ -109,7 +109,7 @@ public class OtherJobsTests : Play
     }
 
     [Fact]
-    public void Job24_TutelaPicksItsSdkAndTheAndroidListenerForwards()
+    public void TutelaPicksItsSdkAndTheAndroidListenerForwards()
     {
         Assert.Equal("NullSDK", BaseTutelaSDK.Create().GetType().Name);
         Application.platform = RuntimePlatform.Android;
@@ -128,7 +128,7 @@ public class OtherJobsTests : Play
     }
 
     [Fact]
-    public void Job25_VpnManagerInitsOnceAndPassesTheUsersChoice()
+    public void VpnManagerInitsOnceAndPassesTheUsersChoice()
     {
         var vpn = new GameObject("Vpn").AddComponent<VpnManager>();
         Assert.Equal(SDKStatus.NONE, vpn.info.status);

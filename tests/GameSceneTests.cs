@@ -5,11 +5,11 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 17: the Game scene, played through the example host.</summary>
-public class GameJobsTests : Play
+/// <summary>The Game scene, played through the example host.</summary>
+public class GameSceneTests : Play
 {
     [Fact]
-    public void Job01_LoadingEndsThenTutorialMoneyAndLevelShow()
+    public void LoadingEndsThenTutorialMoneyAndLevelShow()
     {
         Host.Start(Scenes.Game);
         Assert.False(Open("PopupLoading"));
@@ -21,7 +21,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job02_TutorialPauseAndResumeStopAndRunTime()
+    public void TutorialPauseAndResumeStopAndRunTime()
     {
         Host.Start(Scenes.Game);
         Assert.Equal(0, Time.timeScale);
@@ -38,7 +38,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job03_MissionsRaiseTheLevelAndItIsRebuiltOnStart()
+    public void MissionsRaiseTheLevelAndItIsRebuiltOnStart()
     {
         StartGame();
         for (int i = 0; i < 4; i++)
@@ -51,7 +51,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job04_AnimalsGrowUpGetHungryAndDie()
+    public void AnimalsGrowUpGetHungryAndDie()
     {
         StartGame();
         Buy(2);
@@ -67,7 +67,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job05_FeedingCostsACoinAndTheAnimalEats()
+    public void FeedingCostsACoinAndTheAnimalEats()
     {
         StartGame();
         Buy(1);
@@ -88,7 +88,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job06_AHappyPairMatesAndTheMotherGivesBirth()
+    public void AHappyPairMatesAndTheMotherGivesBirth()
     {
         StartGame();
         HappyPair();
@@ -106,7 +106,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job07_RoeHatchesTwoToFourYoung()
+    public void RoeHatchesTwoToFourYoung()
     {
         StartGame();
         Wait(21);
@@ -117,7 +117,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job08_DirtComesAndRubbingItOffPays()
+    public void DirtComesAndRubbingItOffPays()
     {
         StartGame();
         var mud = Find<MudController>();
@@ -133,7 +133,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job09_DecorIsBoughtIntoAFreePlaceAndSoldBack()
+    public void DecorIsBoughtIntoAFreePlaceAndSoldBack()
     {
         StartGame();
         var alga = ValterController.Instance.currentValter.algaController;
@@ -152,7 +152,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job10_ShopShowsPreviewsSellsAnimalsAndOffersAReward()
+    public void ShopShowsPreviewsSellsAnimalsAndOffersAReward()
     {
         StartGame();
         Assert.Contains("[analytics] Shop", Console(() => Press("ButtonShop")));
@@ -175,7 +175,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job11_AnAnimalIsSoldFromBothPopups()
+    public void AnAnimalIsSoldFromBothPopups()
     {
         StartGame();
         Buy(1);
@@ -192,7 +192,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job12_InfoPopupsShowTheAnimal()
+    public void InfoPopupsShowTheAnimal()
     {
         StartGame();
         Buy(1);
@@ -213,7 +213,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job13_MessagesShowOneAtATime()
+    public void MessagesShowOneAtATime()
     {
         StartGame();
         MessagesController.Insatance.Add(MessagesController.MessageKind.NewFish);
@@ -232,7 +232,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job14_TheCameraMovesToTheCurrentAviaryWhichKeepsItsLimit()
+    public void TheCameraMovesToTheCurrentAviaryWhichKeepsItsLimit()
     {
         StartGame();
         Press("ButtonAviary1");
@@ -249,7 +249,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job15_AnimalsDecorCoinsAndExperienceComeBack()
+    public void AnimalsDecorCoinsAndExperienceComeBack()
     {
         StartGame();
         Buy(2);
@@ -265,7 +265,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job16_LosingThenRestartURLSoundsAndMenu()
+    public void LosingThenRestartURLSoundsAndMenu()
     {
         StartGame();
         Buy(5);
@@ -290,7 +290,7 @@ public class GameJobsTests : Play
     }
 
     [Fact]
-    public void Job17_SmallParts()
+    public void SmallParts()
     {
         StartGame();
         Assert.Null(GameObject.Find("CheatPanel"));
